@@ -1,0 +1,16 @@
+namespace ZoomLa.Common
+{
+    using System.Web;
+
+    public class function
+    {
+        /// <summary>显示错误信息并结束响应</summary>
+        public static void WriteErrMsg(string msg)
+        {
+            HttpResponse response = HttpContext.Current.Response;
+            response.Clear();
+            response.Write(HttpUtility.HtmlEncode(msg));
+            response.End();
+        }
+    }
+}

@@ -1,0 +1,122 @@
+using System.Diagnostics;
+using System.Net;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// 用 run.sh 在新建的库上启动网站
+public class Site : IDisposable
+{
+    public static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
+    readonly Process run;
+
+    public Site()
+    {
+        File.Delete(Path.Combine(Root, "src/App_Data/SelNum.db"));
+        run = Process.Start(new ProcessStartInfo("sh", "run.sh") { WorkingDirectory = Root });
+        for (int i = 0; i < 120; i++, Thread.Sleep(1000))
+            try { if (new Browser().Get("index.aspx").Contains("身份验证")) return; } catch (HttpRequestException) { }
+        throw new Exception("网站没有启动");
+    }
+
+    public void Dispose() => run.Kill(true);
+
+    public static string Sql(string query)
+    {
+        Process p = Process.Start(new ProcessStartInfo("sqlite3", new[] { Path.Combine(Root, "src/App_Data/SelNum.db"), query }) { RedirectStandardOutput = true });
+        return p.StandardOutput.ReadToEnd().Trim();
+    }
+}
+
+// 如浏览器一样: 带 Cookie, 提交时带回页面的隐藏字段 (__VIEWSTATE, __EVENTVALIDATION 等)
+public class Browser
+{
+    readonly HttpClient http = new(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri("http://127.0.0.1:8080/SelNum/") };
+    public string Html;
+    public Uri Url;
+
+    public string Get(string url) => Read(http.GetAsync(new Uri(Url ?? http.BaseAddress, url)).Result);
+
+    public string Post(params string[] fields)
+    {
+        var form = new Dictionary<string, string>();
+        foreach (Match m in Regex.Matches(Html, "<input type=\"hidden\"[^>]* name=\"([^\"]+)\"[^>]* value=\"([^\"]*)\""))
+            form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+        for (int i = 0; i < fields.Length; i += 2)
+            form[fields[i]] = fields[i + 1];
+        return Read(http.PostAsync(Url, new FormUrlEncodedContent(form)).Result);
+    }
+
+    string Read(HttpResponseMessage r)
+    {
+        Url = r.RequestMessage.RequestUri;
+        return Html = r.Content.ReadAsStringAsync().Result;
+    }
+
+    public byte[] Bytes(string url) => http.GetByteArrayAsync(url).Result;
+}
+
+public class SelNumTests : IClassFixture<Site>
+{
+    const string ID = "370602199001011234", Vin = "LSVAB4189E2100001", Invoice = "12345678";
+
+    static Browser Step2()
+    {
+        Browser b = new Browser();
+        b.Get("index.aspx");
+        b.Post("TextBox1", "张三", "DropDownList1", "2", "TextBox2", ID, "TextBox3", Vin, "TextBox4", Invoice, "TxtValidateCode", "0", "Button1", "下一步");
+        return b;
+    }
+
+    // 页面脚本把证件号码填进 TextBox15, 把识别代号与发票号填进 TextBox10, TextBox11
+    static string Step2Post(Browser b, string again, string code = "0") =>
+        b.Post("TextBox15", ID, "TextBox6", again, "TextBox7", "暂001", "TextBox16", "13800000000", "TextBox17", "烟台", "TextBox9", code, "Button2", "下一步");
+
+    static string Step3Post(Browser b, string vin, string code = "0") =>
+        b.Post("TextBox10", Vin, "TextBox11", Invoice, "TextBox20", vin, "TextBox12", Invoice, "TextBox13", "2026-12-01", "RadioButtonList1", "1", "TextBox14", code, "Button3", "提交");
+
+    [Fact]
+    public void Step1_IdentityNeedsCaptcha()
+    {
+        Browser b = new Browser();
+        b.Get("index.aspx");
+        Assert.Contains("验证码错误", b.Post("TextBox1", "张三", "TxtValidateCode", "x", "Button1", "下一步"));
+        Assert.Contains("id=\"TextBox1\"", b.Html);
+        b = Step2();
+        Assert.Contains("机动车所有人信息", b.Html);
+        Assert.Contains("\"TextBox15\").value = \"" + ID + "\"", b.Html);
+    }
+
+    [Fact]
+    public void Step2_OwnerIdMustMatch()
+    {
+        Browser b = Step2();
+        Assert.Contains("验证码错误", Step2Post(b, ID, "x"));
+        Assert.Contains("身份验证错误", Step2Post(b, "370602199001019999"));
+        Assert.Contains("value=\"张三\" name=\"TextBox1\"", b.Post("Button4", "上一步"));
+        b.Post("TxtValidateCode", "0", "Button1", "下一步");
+        Assert.Contains("\"TextBox10\").value = \"" + Vin + "\"", Step2Post(b, ID));
+    }
+
+    [Fact]
+    public void Step3_RegistersOwnerAndOpensGetNum()
+    {
+        Browser b = Step2();
+        Step2Post(b, ID);
+        Assert.Contains("验证码错误", Step3Post(b, Vin, "x"));
+        Assert.Contains("发票号或车辆识别代号输入错误", Step3Post(b, "LSVAB4189E2100002"));
+        Assert.Contains("id=\"TextBox6\"", b.Post("Button5", "上一步"));
+        Step2Post(b, ID);
+        Step3Post(b, Vin);
+        string msid = Regex.Match(b.Url.Query, @"^\?msid=(\d+)$").Groups[1].Value;
+        Assert.Equal("张三|2|" + Vin + "|" + Invoice + "|1|13800000000", Site.Sql("select Uname,IDType,VinNum,Invoice,jinkou,motel from ZL_SUser where su_id=" + msid));
+    }
+
+    [Fact]
+    public void ValidateCode_DrawsPngAndRefusesOtherCodes()
+    {
+        Browser b = new Browser();
+        Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, b.Bytes("ValidateCode.aspx").Take(4));
+        b.Get("index.aspx");
+        Assert.Contains("验证码错误", b.Post("TextBox1", "张三", "TxtValidateCode", "0", "Button1", "下一步"));
+    }
+}
