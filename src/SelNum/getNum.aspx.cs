@@ -27,6 +27,7 @@ namespace ASP {
                 }
 
                 HiddenNum.Value = "0";
+                Bind(bs.LikeSelect_All(""));
             }
         }
         public string getName(object name)

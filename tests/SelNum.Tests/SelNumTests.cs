@@ -112,6 +112,50 @@ public class SelNumTests : IClassFixture<Site>
     }
 
     [Fact]
+    public void GetNum_ListsTwentyAPage()
+    {
+        Browser b = new Browser();
+        Assert.Contains("非法操作", b.Get("getNum.aspx"));
+        b.Get("getNum.aspx?msid=1");
+        Assert.Equal(20, Regex.Matches(b.Html, "鲁E•<b>").Count);
+        Assert.Contains("id=\"Allnum\">24<", b.Html);
+        string next = Regex.Match(b.Html, "<a href=([^>]+)>下一页").Groups[1].Value;
+        Assert.Equal(4, Regex.Matches(b.Post("__EVENTTARGET", "DropDownList1", "DropDownList1", "2"), "鲁E•<b>").Count);
+        Assert.Equal(4, Regex.Matches(b.Get(next), "鲁E•<b>").Count);
+    }
+
+    [Fact]
+    public void GetNum_SearchesWithQuestionMark()
+    {
+        Browser b = new Browser();
+        b.Get("getNum.aspx?msid=1");
+        Assert.Contains("onfocus=\"ShowSoftKeyboard(this)\"", b.Html);
+        b.Post("TxtPassword", "?8?8", "Button1", "查询");
+        Assert.Equal(new[] { "A8888", "J6868", "P5858" }, Regex.Matches(b.Html, "鲁E•<b>(\\w+)").Select(m => m.Groups[1].Value));
+        b.Post("TxtPassword", "?8?8", "Button2", "清空");
+        Assert.DoesNotContain("鲁E•<b>", b.Html);
+    }
+
+    [Fact]
+    public void GetNum_ChoosesANumber()
+    {
+        Browser b = Step2();
+        Step2Post(b, ID);
+        Step3Post(b, Vin);
+        string msid = b.Url.Query.Substring(6);
+        Assert.Contains("你还没有选号", b.Post("TxtValidateCode", "0", "Button3", "确定选号"));
+        Match free = Regex.Match(b.Html, @"getnum\('(\w+)','(\d+)'\)");
+        Assert.Contains("验证码错误", b.Post("HiddenNum", free.Groups[2].Value, "TxtValidateCode", "x", "Button3", "确定选号"));
+        Assert.Contains("选号成功", b.Post("HiddenNum", free.Groups[2].Value, "TxtValidateCode", "0", "Button3", "确定选号"));
+        Assert.Contains("请在三个工作日内到车管所大厅办理相关手续", b.Html);
+        Assert.Equal(msid, Site.Sql("select SUserID from ZL_SNum where s_id=" + free.Groups[2].Value));
+        Assert.Equal(free.Groups[2].Value, Site.Sql("select SNID from ZL_SUser where su_id=" + msid));
+        b.Get("getNum.aspx?msid=" + msid);
+        Assert.Contains(free.Groups[1].Value + "</b></td><td><span style=\"color:red\">已选</span>", b.Html);
+        Assert.DoesNotContain("getnum('" + free.Groups[1].Value + "'", b.Html);
+    }
+
+    [Fact]
     public void ValidateCode_DrawsPngAndRefusesOtherCodes()
     {
         Browser b = new Browser();
