@@ -79,10 +79,10 @@ namespace ASP {
             int endpage = TotalPage;
             if (TotalPage <= currPage) { PageNext = TotalPage; Downpage.Enabled = false; } else { Downpage.Enabled = true; }
             if (PrePage <= 0) { PrePage = 0; Nextpage.Enabled = false; } else { Nextpage.Enabled = true; }
-            Toppage.Text = "<a href=?Currentpage=0&msid="+HiddenSid.Value +">首页</a>";
-            Nextpage.Text = "<a href=?Currentpage=" + PrePage + "&msid=" + HiddenSid.Value + ">上一页</a>";
-            Downpage.Text = "<a href=?Currentpage=" + PageNext + "&msid=" + HiddenSid.Value + ">下一页</a>";
-            Endpage.Text = "<a href=?Currentpage=" + endpage + "&msid=" + HiddenSid.Value + ">尾页</a>";
+            Toppage.Text = "<a href=?Currentpage=0&msid="+Server.UrlEncode(HiddenSid.Value) +">首页</a>";
+            Nextpage.Text = "<a href=?Currentpage=" + PrePage + "&msid=" + Server.UrlEncode(HiddenSid.Value) + ">上一页</a>";
+            Downpage.Text = "<a href=?Currentpage=" + PageNext + "&msid=" + Server.UrlEncode(HiddenSid.Value) + ">下一页</a>";
+            Endpage.Text = "<a href=?Currentpage=" + endpage + "&msid=" + Server.UrlEncode(HiddenSid.Value) + ">尾页</a>";
             Nowpage.Text = currPage.ToString();
             PageSize.Text = TotalPage.ToString();
             pagess.Text = pd.PageSize.ToString();
@@ -108,7 +108,8 @@ namespace ASP {
         protected void Button3_Click(object sender, EventArgs e)
         {
 
-            string validateCode = Session["ValidateCode"] == null ? "0" : Session["ValidateCode"].ToString();
+            string validateCode = Session["ValidateCode"] == null ? null : Session["ValidateCode"].ToString();
+            Session.Remove("ValidateCode");
             if (TxtValidateCode.Text.Trim().ToLower() == validateCode)
             {
                 if (HiddenNum.Value == "0")
@@ -122,6 +123,18 @@ namespace ASP {
                 }
                 ZoomLa.Model.M_SUser msu = bu.GetSelect(DataConverter.CLng(HiddenSid.Value));
                 ZoomLa.Model.M_SNum msn = bs.GetSelect(DataConverter.CLng(HiddenNum.Value));
+                if (HiddenSid.Value != Convert.ToString(Session["msid"]) || msn.s_id == 0)
+                {
+                    function.WriteErrMsg("非法操作");
+                }
+                if (msn.SUserID > 0)
+                {
+                    function.WriteErrMsg("此号码已被选");
+                }
+                if (msu.SNID > 0)
+                {
+                    function.WriteErrMsg("你已选过号");
+                }
                 msn.SUserID=msu.su_id;
                 msn.addtime= System.DateTime.Now;
                 msn.endtime = System.DateTime.Now.AddDays(3);

@@ -21,7 +21,8 @@ namespace ASP {
         }
         
         protected void Button1_Click(object sender, EventArgs e) {
-            string validateCode = Session["ValidateCode"] == null ? "0" : Session["ValidateCode"].ToString();
+            string validateCode = Session["ValidateCode"] == null ? null : Session["ValidateCode"].ToString();
+            Session.Remove("ValidateCode");
             if (TxtValidateCode.Text.Trim().ToLower() == validateCode)
             {
                 Panel1.Visible =false;
@@ -29,7 +30,7 @@ namespace ASP {
                 TextBox5.Text = TextBox1.Text;
                 System.Text.StringBuilder sbJS = new System.Text.StringBuilder();
                 sbJS.Append("<script language=\"javascript\" type=\"text/javascript\">");
-                sbJS.Append("document.getElementById(\"TextBox15\").value = \"" + TextBox2.Text + "\";");
+                sbJS.Append("document.getElementById(\"TextBox15\").value = \"" + HttpUtility.JavaScriptStringEncode(TextBox2.Text) + "\";");
                 sbJS.Append("</script>");
                 Page.ClientScript.RegisterStartupScript(this.GetType(), "Showpas", sbJS.ToString());
                 Label1.Text="机动车所有人信息";
@@ -51,7 +52,8 @@ namespace ASP {
         }
         protected void Button2_Click(object sender, EventArgs e) {
        
-        string validateCode = Session["ValidateCode"] == null ? "0" : Session["ValidateCode"].ToString();
+        string validateCode = Session["ValidateCode"] == null ? null : Session["ValidateCode"].ToString();
+            Session.Remove("ValidateCode");
             if (TextBox9.Text.Trim().ToLower() == validateCode)
             {
                 if (TextBox15.Text.Trim() == TextBox6.Text.Trim())
@@ -60,7 +62,7 @@ namespace ASP {
                     Panel2.Visible = false;
                     System.Text.StringBuilder sbJS = new System.Text.StringBuilder();
                     sbJS.Append("<script language=\"javascript\" type=\"text/javascript\">");
-                    sbJS.Append("document.getElementById(\"TextBox10\").value = \"" + TextBox3.Text + "\"" + ";" + "document.getElementById(\"TextBox11\").value = \"" + TextBox4.Text + "\"" + ";");
+                    sbJS.Append("document.getElementById(\"TextBox10\").value = \"" + HttpUtility.JavaScriptStringEncode(TextBox3.Text) + "\"" + ";" + "document.getElementById(\"TextBox11\").value = \"" + HttpUtility.JavaScriptStringEncode(TextBox4.Text) + "\"" + ";");
                     sbJS.Append("</script>");
                     Page.ClientScript.RegisterStartupScript(this.GetType(), "ShowErrrr", sbJS.ToString());
                     Label1.Text = "机动车信息";
@@ -69,7 +71,7 @@ namespace ASP {
                 {
                     System.Text.StringBuilder sbJS = new System.Text.StringBuilder();
                     sbJS.Append("<script language=\"javascript\" type=\"text/javascript\">");
-                    sbJS.Append("alert(\"身份验证错误\");" + "document.getElementById(\"TextBox15\").value = \""+TextBox2.Text+"\";");
+                    sbJS.Append("alert(\"身份验证错误\");" + "document.getElementById(\"TextBox15\").value = \""+HttpUtility.JavaScriptStringEncode(TextBox2.Text)+"\";");
                     sbJS.Append("</script>");
                     Page.ClientScript.RegisterStartupScript(this.GetType(), "ShowErrrr", sbJS.ToString());
                 }
@@ -78,14 +80,15 @@ namespace ASP {
             {
                 System.Text.StringBuilder sbJS = new System.Text.StringBuilder();
                 sbJS.Append("<script language=\"javascript\" type=\"text/javascript\">");
-                sbJS.Append("alert(\"验证码错误\");" + "document.getElementById(\"TextBox15\").value = \"" + TextBox2.Text + "\";");
+                sbJS.Append("alert(\"验证码错误\");" + "document.getElementById(\"TextBox15\").value = \"" + HttpUtility.JavaScriptStringEncode(TextBox2.Text) + "\";");
                 sbJS.Append("</script>");
                 Page.ClientScript.RegisterStartupScript(this.GetType(), "ShowErrr", sbJS.ToString());
             }
         }
         protected void Button3_Click(object sender, EventArgs e) {
 
-            string validateCode = Session["ValidateCode"] == null ? "0" : Session["ValidateCode"].ToString();
+            string validateCode = Session["ValidateCode"] == null ? null : Session["ValidateCode"].ToString();
+            Session.Remove("ValidateCode");
             if (TextBox14.Text.Trim().ToLower() == validateCode)
             {
                 if (TextBox10.Text.Trim() == TextBox20.Text.Trim() && TextBox11.Text.Trim() == TextBox12.Text.Trim())
@@ -107,13 +110,14 @@ namespace ASP {
                     m.addtime = System.DateTime.Now;
                     m.endtime = System.DateTime.Now.AddDays(3);
                     int msid = bs.GetInsert(m);
+                    Session["msid"] = msid;
                     Response.Redirect("getNum.aspx?msid=" + Convert.ToInt32(msid));
                 }
                 else
                 {
                     System.Text.StringBuilder sbJS = new System.Text.StringBuilder();
                     sbJS.Append("<script language=\"javascript\" type=\"text/javascript\">");
-                    sbJS.Append("document.getElementById(\"TextBox10\").value = \"" + TextBox3.Text + "\"" + ";" + "document.getElementById(\"TextBox11\").value = \"" + TextBox4.Text + "\"" + ";");
+                    sbJS.Append("document.getElementById(\"TextBox10\").value = \"" + HttpUtility.JavaScriptStringEncode(TextBox3.Text) + "\"" + ";" + "document.getElementById(\"TextBox11\").value = \"" + HttpUtility.JavaScriptStringEncode(TextBox4.Text) + "\"" + ";");
                     sbJS.Append("alert(\"发票号或车辆识别代号输入错误\");");
                     sbJS.Append("</script>");
                     Page.ClientScript.RegisterStartupScript(this.GetType(), "ShowErrrrr", sbJS.ToString());
@@ -124,7 +128,7 @@ namespace ASP {
             {
                 System.Text.StringBuilder sbJS = new System.Text.StringBuilder();
                 sbJS.Append("<script language=\"javascript\" type=\"text/javascript\">");
-                sbJS.Append("document.getElementById(\"TextBox10\").value = \"" + TextBox3.Text + "\"" + ";" + "document.getElementById(\"TextBox11\").value = \"" + TextBox4.Text + "\"" + ";");
+                sbJS.Append("document.getElementById(\"TextBox10\").value = \"" + HttpUtility.JavaScriptStringEncode(TextBox3.Text) + "\"" + ";" + "document.getElementById(\"TextBox11\").value = \"" + HttpUtility.JavaScriptStringEncode(TextBox4.Text) + "\"" + ";");
                 sbJS.Append("alert(\"验证码错误\");");
                 sbJS.Append("</script>");
                 Page.ClientScript.RegisterStartupScript(this.GetType(), "ShowErrsr", sbJS.ToString());

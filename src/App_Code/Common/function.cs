@@ -9,6 +9,7 @@ namespace ZoomLa.Common
         {
             HttpResponse response = HttpContext.Current.Response;
             response.Clear();
+            response.Charset = "utf-8";
             response.Write(HttpUtility.HtmlEncode(msg));
             response.End();
         }
