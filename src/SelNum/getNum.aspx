@@ -25,7 +25,7 @@
 <form id="form1" runat="server">
 <asp:HiddenField ID="HiddenSid" runat="server" />
 <asp:HiddenField ID="HiddenNum" runat="server" />
-号码(?代表任意一个字符) <asp:TextBox ID="TxtPassword" runat="server" />
+号码(?代表任意一个字符) <asp:TextBox ID="TxtNum" runat="server" />
 <asp:Button ID="Button1" runat="server" Text="查询" OnClick="Button1_Click" />
 <asp:Button ID="Button2" runat="server" Text="清空" OnClick="Button2_Click" />
 <div id="SoftKeyboard"></div>
@@ -35,8 +35,8 @@
         <asp:TemplateField HeaderText="选号"><ItemTemplate><%# getsuo(Eval("SUserID"), Eval("Num"), Eval("s_id")) %></ItemTemplate></asp:TemplateField>
     </Columns>
 </asp:GridView>
-共 <asp:Label ID="Allnum" runat="server" /> 个号码, 每页 <asp:Label ID="pagess" runat="server" /> 个, 第 <asp:Label ID="Nowpage" runat="server" />/<asp:Label ID="PageSize" runat="server" /> 页
-<asp:Label ID="Toppage" runat="server" /> <asp:Label ID="Nextpage" runat="server" /> <asp:Label ID="Downpage" runat="server" /> <asp:Label ID="Endpage" runat="server" />
+共 <asp:Label ID="Allnum" runat="server" /> 个号码, 每页 <asp:Label ID="PageSize" runat="server" /> 个, 第 <asp:Label ID="Nowpage" runat="server" />/<asp:Label ID="PageCount" runat="server" /> 页
+<asp:Label ID="Toppage" runat="server" /> <asp:Label ID="Uppage" runat="server" /> <asp:Label ID="Downpage" runat="server" /> <asp:Label ID="Endpage" runat="server" />
 转到 <asp:DropDownList ID="DropDownList1" runat="server" AutoPostBack="true" OnSelectedIndexChanged="Button1_Click" /> 页
 <p>已选号码: 鲁E•<b id="ChosenNum"></b>
 验证码 <asp:TextBox ID="TxtValidateCode" runat="server" /> <img src="ValidateCode.aspx" alt="验证码" />

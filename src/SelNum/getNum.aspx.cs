@@ -19,7 +19,7 @@ namespace ASP {
         
         protected void Page_Load(object sender, EventArgs e) {
             if (!Page.IsPostBack) {
-                TxtPassword.Attributes.Add("onfocus", "ShowSoftKeyboard(this)");
+                TxtNum.Attributes.Add("onfocus", "ShowSoftKeyboard(this)");
                 HiddenSid.Value =string.IsNullOrEmpty(Request.QueryString["msid"]) ? "0":Request.QueryString["msid"].ToString();
                 if (HiddenSid.Value == "0")
                 {
@@ -78,14 +78,14 @@ namespace ASP {
             int PageNext = currPage + 1;
             int endpage = TotalPage;
             if (TotalPage <= currPage) { PageNext = TotalPage; Downpage.Enabled = false; } else { Downpage.Enabled = true; }
-            if (PrePage <= 0) { PrePage = 0; Nextpage.Enabled = false; } else { Nextpage.Enabled = true; }
+            if (PrePage <= 0) { PrePage = 0; Uppage.Enabled = false; } else { Uppage.Enabled = true; }
             Toppage.Text = "<a href=?Currentpage=0&msid="+Server.UrlEncode(HiddenSid.Value) +">首页</a>";
-            Nextpage.Text = "<a href=?Currentpage=" + PrePage + "&msid=" + Server.UrlEncode(HiddenSid.Value) + ">上一页</a>";
+            Uppage.Text = "<a href=?Currentpage=" + PrePage + "&msid=" + Server.UrlEncode(HiddenSid.Value) + ">上一页</a>";
             Downpage.Text = "<a href=?Currentpage=" + PageNext + "&msid=" + Server.UrlEncode(HiddenSid.Value) + ">下一页</a>";
             Endpage.Text = "<a href=?Currentpage=" + endpage + "&msid=" + Server.UrlEncode(HiddenSid.Value) + ">尾页</a>";
             Nowpage.Text = currPage.ToString();
-            PageSize.Text = TotalPage.ToString();
-            pagess.Text = pd.PageSize.ToString();
+            PageCount.Text = TotalPage.ToString();
+            PageSize.Text = pd.PageSize.ToString();
             if (!Page.IsPostBack)
             {//如果不是重新加载的话则执行此代码段
                 for (i = 1; i <= TotalPage; i++) { DropDownList1.Items.Add(i.ToString()); }
@@ -94,14 +94,14 @@ namespace ASP {
         
         protected void Button1_Click(object sender, EventArgs e)
         {
-            string lstr = TxtPassword.Text.Replace("?", "_");
+            string lstr = TxtNum.Text.Replace("?", "_");
             DataTable dt = bs.LikeSelect_All(lstr);
             Bind(dt);
         }
        
         protected void Button2_Click(object sender, EventArgs e)
         {
-            TxtPassword.Text = "";
+            TxtNum.Text = "";
             DataTable dt = new DataTable();
             Bind(dt);
         }

@@ -148,9 +148,9 @@ public class SelNumTests : IClassFixture<Site>
         Browser b = new Browser();
         b.Get("getNum.aspx?msid=1");
         Assert.Contains("onfocus=\"ShowSoftKeyboard(this)\"", b.Html);
-        b.Post("TxtPassword", "?8?8", "Button1", "查询");
+        b.Post("TxtNum", "?8?8", "Button1", "查询");
         Assert.Equal(new[] { "A8888", "J6868", "P5858" }, Regex.Matches(b.Html, "鲁E•<b>(\\w+)").Select(m => m.Groups[1].Value));
-        b.Post("TxtPassword", "?8?8", "Button2", "清空");
+        b.Post("TxtNum", "?8?8", "Button2", "清空");
         Assert.DoesNotContain("鲁E•<b>", b.Html);
     }
 
