@@ -13,8 +13,8 @@ namespace ASP {
     
     public partial class SelNum_index : System.Web.UI.Page {
         
-        B_SNum sn = new B_SNum();
-        B_SUser bs = new B_SUser();
+        B_SNum bs = new B_SNum();
+        B_SUser bu = new B_SUser();
         
         protected void Page_Load(object sender, EventArgs e) {
         
@@ -109,7 +109,7 @@ namespace ASP {
                     m.postcode = TextBox19.Text;
                     m.addtime = System.DateTime.Now;
                     m.endtime = System.DateTime.Now.AddDays(3);
-                    int msid = bs.GetInsert(m);
+                    int msid = bu.GetInsert(m);
                     Session["msid"] = msid;
                     Response.Redirect("getNum.aspx?msid=" + Convert.ToInt32(msid));
                 }
