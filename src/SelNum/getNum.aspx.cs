@@ -20,7 +20,7 @@ namespace ASP {
         protected void Page_Load(object sender, EventArgs e) {
             if (!Page.IsPostBack) {
                 TxtNum.Attributes.Add("onfocus", "ShowSoftKeyboard(this)");
-                HiddenSid.Value =string.IsNullOrEmpty(Request.QueryString["msid"]) ? "0":Request.QueryString["msid"].ToString();
+                HiddenSid.Value =string.IsNullOrEmpty(Request.QueryString["msid"]) ? "0":Request.QueryString["msid"];
                 if (HiddenSid.Value == "0")
                 {
                     function.WriteErrMsg("非法操作");
@@ -46,7 +46,7 @@ namespace ASP {
                return  "<a href=\"javascript:void(0);\" onclick=\"getnum('" + name + "','" + ido + "')\">选此号</a>";
             }
         }
-        private void Bind(DataTable dd)
+        private void Bind(DataTable dt)
         {
             int currPage;
             if (Request.Form["DropDownList1"] != null)
@@ -61,7 +61,6 @@ namespace ASP {
             {
                 currPage = 1;
             }
-            DataTable dt = dd;
             PagedDataSource pd = new PagedDataSource();
             pd.DataSource = dt.DefaultView;
             pd.AllowPaging = true;

@@ -111,7 +111,7 @@ namespace ASP {
                     m.endtime = System.DateTime.Now.AddDays(3);
                     int msid = bu.GetInsert(m);
                     Session["msid"] = msid;
-                    Response.Redirect("getNum.aspx?msid=" + Convert.ToInt32(msid));
+                    Response.Redirect("getNum.aspx?msid=" + msid);
                 }
                 else
                 {
